@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Plugin;
+using Plugin.Extensions;
 using Resto.Front.Api;
 using Serilog;
 using Xunit;
@@ -49,6 +50,29 @@ public class EntryPointTests
 
         Assert.Contains(lines, line => line.EndsWith("| NullReferenceException"));
         Assert.Equal("Info: Plugin stopped.", lines.Last());
+    }
+
+    [Fact]
+    public void IikoSinkMapsLevels()
+    {
+        var exception = new InvalidOperationException();
+        using (var logger = new LoggerConfiguration().MinimumLevel.Verbose().WriteTo.IikoSink().CreateLogger())
+        {
+            logger.Error(exception, "error");
+            logger.Error("plain error");
+            logger.Fatal(exception, "fatal");
+            logger.Information("info");
+            logger.Warning("warning");
+        }
+
+        Assert.Equal(new[]
+        {
+            "Error: error | InvalidOperationException",
+            "Error: plain error",
+            "Error: fatal | InvalidOperationException",
+            "Info: info",
+            "Warn: warning"
+        }, lines);
     }
 
     private sealed class RecordingLog : ILog

@@ -28,12 +28,12 @@ namespace Plugin.LogEventSinks
         {
             // A null format provider renders with the current culture.
             var sendMessage = logEvent.RenderMessage(_formatProvider);
-            // Only Error keeps its exception; all other levels are written as text alone.
-            if (logEvent.Level == LogEventLevel.Error && logEvent.Exception != null)
+            // Error and Fatal keep their exception; all other levels are written as text alone.
+            if (logEvent.Level >= LogEventLevel.Error && logEvent.Exception != null)
             {
                 PluginContext.Log.Error(sendMessage, logEvent.Exception);
             }
-            else if (logEvent.Level == LogEventLevel.Error)
+            else if (logEvent.Level >= LogEventLevel.Error)
             {
                 PluginContext.Log.Error(sendMessage);
             }
@@ -43,8 +43,7 @@ namespace Plugin.LogEventSinks
             }
             else
             {
-                // Verbose, Debug, Warning and Fatal all end up here as Warn, so Fatal is not
-                // written as Error.
+                // Verbose, Debug and Warning all end up here as Warn.
                 PluginContext.Log.Warn(sendMessage);
             }
         }
