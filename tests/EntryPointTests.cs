@@ -46,9 +46,10 @@ public class EntryPointTests
     {
         PluginContext.Operations = null;
 
-        new EntryPoint().Dispose();
-
-        Assert.Contains(lines, line => line.EndsWith("| NullReferenceException"));
+        using (new EntryPoint())
+        {
+            Assert.Contains(lines, line => line.EndsWith("| NullReferenceException"));
+        }
         Assert.Equal("Info: Plugin stopped.", lines.Last());
     }
 
