@@ -83,22 +83,22 @@ namespace Plugin
                 .Enrich.WithProperty("SourceName", Consts.SourceName, false)
                 .Enrich.WithProperty("ReleaseVersion", Consts.ReleaseVersion, false)
                 .Enrich.WithProperty("ReleaseType", Consts.ReleaseType, false)
-                .WriteTo.Sentry(item =>
+                .WriteTo.Sentry(options =>
                 {
-                    item.Dsn = Consts.SentryDsn;
+                    options.Dsn = Consts.SentryDsn;
                     // Allows user and host details to be attached to events sent to Sentry.
-                    item.SendDefaultPii = true;
-                    item.StackTraceMode = StackTraceMode.Enhanced;
-                    item.MaxBreadcrumbs = 200;
-                    item.Environment = Consts.ReleaseType;
-                    item.Release = Consts.ReleaseVersion;
+                    options.SendDefaultPii = true;
+                    options.StackTraceMode = StackTraceMode.Enhanced;
+                    options.MaxBreadcrumbs = 200;
+                    options.Environment = Consts.ReleaseType;
+                    options.Release = Consts.ReleaseVersion;
                     // Information and above become breadcrumbs; only Warning and above become
                     // Sentry events.
-                    item.MinimumBreadcrumbLevel = Serilog.Events.LogEventLevel.Information;
-                    item.MinimumEventLevel = Serilog.Events.LogEventLevel.Warning;
+                    options.MinimumBreadcrumbLevel = Serilog.Events.LogEventLevel.Information;
+                    options.MinimumEventLevel = Serilog.Events.LogEventLevel.Warning;
                     // Tags are read once at logger creation, so later changes to terminal or
                     // restaurant are not reflected.
-                    AddIikoTags(item);
+                    AddIikoTags(options);
                 })
                 .WriteTo.IikoSink()
                 .CreateLogger();
@@ -107,21 +107,21 @@ namespace Plugin
         /// <summary>
         /// Добавление тегов.
         /// </summary>
-        private static void AddIikoTags(SentrySerilogOptions item)
+        private static void AddIikoTags(SentrySerilogOptions options)
         {
             var terminal = PluginContext.Operations.GetHostTerminal();
             // Each lookup may be null; the tag is then added with a null value rather than
             // skipped.
-            item.DefaultTags.Add("TerminalId", terminal?.Id.ToString());
-            item.DefaultTags.Add("TerminalName", terminal?.Name);
+            options.DefaultTags.Add("TerminalId", terminal?.Id.ToString());
+            options.DefaultTags.Add("TerminalName", terminal?.Name);
             var terminalsGroup = PluginContext.Operations.GetHostTerminalsGroup();
-            item.DefaultTags.Add("TerminalsGroupId", terminalsGroup?.Id.ToString());
-            item.DefaultTags.Add("TerminalsGroupName", terminalsGroup?.Name);
+            options.DefaultTags.Add("TerminalsGroupId", terminalsGroup?.Id.ToString());
+            options.DefaultTags.Add("TerminalsGroupName", terminalsGroup?.Name);
             var rest = PluginContext.Operations.GetHostRestaurant();
-            item.DefaultTags.Add("RestaurantName", rest?.Name);
-            item.DefaultTags.Add("DepartmentCode", rest?.DepartmentCode);
-            item.DefaultTags.Add("CompanyName", rest?.CompanyName);
-            item.DefaultTags.Add("DepartmentId", rest?.DepartmentId.ToString());
+            options.DefaultTags.Add("RestaurantName", rest?.Name);
+            options.DefaultTags.Add("DepartmentCode", rest?.DepartmentCode);
+            options.DefaultTags.Add("CompanyName", rest?.CompanyName);
+            options.DefaultTags.Add("DepartmentId", rest?.DepartmentId.ToString());
         }
 
         /// <inheritdoc />
